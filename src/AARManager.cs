@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
-using WordGameMatcher;
 
 // AAR Manager
 // Presents an AAR (After Action Report) screen
@@ -206,8 +205,7 @@ public class AARManager : MonoBehaviour {
     private int GetBestWordScore()
     {
         int score = 0;
-        // Values of 4 and 21 match no branch and add nothing.
-        if (SaveGameData.m_iBestWordScore < 4)
+        if (SaveGameData.m_iBestWordScore <= 4)
         {
             score += 1;
         }
@@ -275,7 +273,7 @@ public class AARManager : MonoBehaviour {
         {
             score += 22;
         }
-        else if (SaveGameData.m_iBestWordScore > 21)
+        else if (SaveGameData.m_iBestWordScore >= 21)
         {
             score += 23;
         }     

@@ -472,7 +472,7 @@ public class FacebookRemote : MonoBehaviour {
 		if (SaveGameData.m_nKeys >= 3)
 		{
 			frontEndScript.TurnOnUnlockWorldScreen();
-			frontEndScript.WorldUnlockedPopUp(UnlockMode.EUNLOCK_ALL);
+			frontEndScript.WorldUnlockedPopUp((int)UnlockMode.EUNLOCK_ALL);
 			NGUITools.SetActive(frontEndScript.UnlockScreen, false);
 		}
 		else if (Facebook.Unity.FB.IsLoggedIn)

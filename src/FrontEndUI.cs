@@ -186,15 +186,13 @@ public class FrontEndUI : MonoBehaviour
             LevelLibrary.Initialize();
         }
 
-	// Reads DungeonScores before SaveSystem.LoadGame below, so it sees whatever SaveGameData
-	// already holds at this point.
+		// Load game contents
+		SaveSystem.LoadGame();
+
 	if (HasBeatenDungeon("halloween2015"))
 		NGUITools.SetActive(HalloweenStar, true);
 	if (HasBeatenDungeon("stuffed2016"))
 		NGUITools.SetActive(StuffedStar, true);
-
-		// Load game contents
-		SaveSystem.LoadGame();
 
         // Must run before RefreshAll, which can queue an unlock animation that later opens the
         // intro.
@@ -1349,11 +1347,11 @@ public class FrontEndUI : MonoBehaviour
 		{
 			RandomNumber = (PersistentData.m_nWorld7StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}	
-		else if( SaveGameData.m_nMaxWorldUnlocked > 7 )
+		else if( SaveGameData.m_nMaxWorldUnlocked == 7 )
 		{
             RandomNumber = (iworld8stars - SaveGameData.m_nStarsEarned);
 		}
-		else if( SaveGameData.m_nMaxWorldUnlocked > 8 )
+		else if( SaveGameData.m_nMaxWorldUnlocked == 8 )
         {
             RandomNumber = (iworld9stars - SaveGameData.m_nStarsEarned);
 		}
@@ -1976,8 +1974,7 @@ public class FrontEndUI : MonoBehaviour
 	{
 		if (SaveGameData.iLives > 0)
 		{
-			// This calls the same setup as the Halloween dungeon, not SetupStuffedDungeon.
-			LevelLibrary.SetupTestDungeon();
+			LevelLibrary.SetupStuffedDungeon();
 			Application.LoadLevel( "Dungeon" );
 			sfxPlayer.StopMusic();
 		}

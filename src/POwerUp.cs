@@ -76,7 +76,7 @@ public class PowerUp : MonoBehaviour
         foreach (Tile tile in tilePool)
         {
             gamePlayTiles.Add(tile);
-            tile.powerUpInfo = null;
+            tile.vDeletePowerup();
         }
 
         /////////////////

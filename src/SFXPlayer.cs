@@ -258,7 +258,7 @@ public class SFXPlayer : MonoBehaviour
 	}
 	
 	// This function allows you to externally play a sound clip from the global sound clip library.
-	public AudioSource PlayNamedSound(string soundName, float fVolume, bool bLoop) {
+	public AudioSource PlayNamedSound(string soundName, float fVolume = 1f, bool bLoop = false) {
 		
 		
 		if(PlayerPrefs.GetInt("soundOn",1) == 0)

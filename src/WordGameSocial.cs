@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Facebook.Unity;
 using Facebook.MiniJSON;
-using UnityEngine.UI;
 using WyrmTale;
 using Parse;
 
