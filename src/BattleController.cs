@@ -61,7 +61,6 @@ public class BattleController : MonoBehaviour
 	private EnemySpawned m_Target;
 	private float m_fTurnTimer;
 	private bool m_bPaused;
-	private bool m_bInShuffleShop;
 
 	/// <summary>
 	/// The level that the battle scene plays when it loads next.
@@ -159,11 +158,6 @@ public class BattleController : MonoBehaviour
 
 	void Update()
 	{
-		if (m_bInShuffleShop)
-		{
-			vWatchShuffleShop();
-		}
-
 		if (m_bPaused)
 			return;
 
@@ -567,33 +561,7 @@ public class BattleController : MonoBehaviour
 		else
 		{
 			vPause(true);
-			m_bInShuffleShop = true;
 			shuffleController.EnterGetShuffles();
-		}
-	}
-
-	/// <summary>
-	/// A purchase in the shuffle shop closes it and shows the congrats pop-up, whose close resumes the
-	/// battle; the shop closed without one resumes it at once.
-	/// </summary>
-	private void vWatchShuffleShop()
-	{
-		if (SaveGameData.iShuffles > 0)
-		{
-			m_bInShuffleShop = false;
-			shuffleController.ExitGetShuffles(false);
-			aarManager.bBoughtShuffles = true;
-			NGUITools.SetActive(aarManager.pan_Congrats.gameObject, true);
-			NGUITools.SetActive(aarManager.pan_Congrats_Button, true);
-			aarManager.CongratsTitleText.text = "MORE SHUFFLES!";
-			aarManager.CongratsBodyText.text = "You have " + SaveGameData.iShuffles + " shuffles now. Keep spelling!";
-			aarManager.CongratsButtonText.text = "OK!";
-			aarManager.CongratsSprite.spriteName = "shuffle_icon";
-		}
-		else if (!shuffleController.GetShufflesPanel.activeSelf)
-		{
-			m_bInShuffleShop = false;
-			vPause(false);
 		}
 	}
 

@@ -31,6 +31,10 @@ public class ShuffleController : MonoBehaviour
 				frontEnd.sfxPlayer.PlayNamedSound("Exit");
 		}
 		NGUITools.SetActive(GetShufflesPanel, false);
+		// In the battle, a shop closed without a purchase gives the turn back at once.
+		AARManager aarManager = FindObjectOfType<AARManager>();
+		if (aarManager && !aarManager.bBoughtShuffles)
+			aarManager.battleController.vPause(false);
 	}
 
 	public void BuyFiveShuffles()
@@ -61,11 +65,30 @@ public class ShuffleController : MonoBehaviour
 			if (frontEnd && frontEnd.sfxPlayer != null)
 				frontEnd.sfxPlayer.PlayNamedSound("CashRegister");
 			vRefreshDisplay();
+			AARManager aarManager = FindObjectOfType<AARManager>();
+			if (aarManager)
+				vBattleCongrats(aarManager);
 		}
 		else if (coins)
 		{
 			coins.EnterGetCoins();
 		}
+	}
+
+	/// <summary>
+	/// In the battle, a purchase closes the shop and shows the congrats pop-up, whose close resumes
+	/// the battle (AARManager.TurnOffCongratsScreen).
+	/// </summary>
+	void vBattleCongrats(AARManager aarManager)
+	{
+		aarManager.bBoughtShuffles = true;
+		ExitGetShuffles(false);
+		NGUITools.SetActive(aarManager.pan_Congrats.gameObject, true);
+		NGUITools.SetActive(aarManager.pan_Congrats_Button, true);
+		aarManager.CongratsTitleText.text = "MORE SHUFFLES!";
+		aarManager.CongratsBodyText.text = "You have " + SaveGameData.iShuffles + " shuffles now. Keep spelling!";
+		aarManager.CongratsButtonText.text = "OK!";
+		aarManager.CongratsSprite.spriteName = "shuffle_icon";
 	}
 
 	void vRefreshDisplay()
