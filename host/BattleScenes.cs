@@ -254,6 +254,13 @@ public static class BattleScenes
 		FacebookRemote facebook = aar.m_facebookRemote = Comp<FacebookRemote>("FacebookRemote", aarObject);
 		facebook.AARFacebookLogin = Label("FacebookLogin", report, "LOG IN WITH FACEBOOK").gameObject;
 		facebook.AARFacebookScores = Obj("FriendsScores", report, false);
+		HighScoresList friendsScores = facebook.m_highScoreList = Comp<HighScoresList>("HighScores", facebook.AARFacebookScores);
+		friendsScores.scores = new ScoreInfo[5];
+		for (int i = 0; i < friendsScores.scores.Length; i++)
+		{
+			friendsScores.scores[i] = Comp<ScoreInfo>("Score" + (i + 1), friendsScores.gameObject);
+			Fill(friendsScores.scores[i], friendsScores.scores[i].gameObject);
+		}
 		Fill(facebook, Obj("FacebookPanels", facebook.gameObject, false));
 
 		GameObject fail = Panel("FailPanel", ui, "OUT OF HEALTH", "Buy health for " + PersistentData.iBuyHealthPrice + " coins", "Replay", "Map");

@@ -235,7 +235,7 @@ public class FacebookRemote : MonoBehaviour {
 		LoginCompleteUniversal(result);
 		
 		// Show the high scores.
-		StartCoroutine(m_highScoreList.ShowForLevel(SaveGameData.iLastLevelPlayed));
+		StartCoroutine(m_highScoreList.ShowForLevel(frontEndScript.iIntroLevelNumber));
 	}
 	
 	public IEnumerator TurnOnHighScores()
@@ -250,11 +250,11 @@ public class FacebookRemote : MonoBehaviour {
 		if (Facebook.Unity.FB.IsLoggedIn)
 		{
 			NGUITools.SetActive(SettingsFacebookLogin, false);
+			NGUITools.SetActive(SettingsFacebookLogOut, true);
 		}
 		else
 		{
-			// On logout the login button is shown and logout hidden; when logged in, the logout
-			// button's state is left unchanged.
+			// On logout the login button is shown and logout hidden.
 			NGUITools.SetActive(SettingsFacebookLogin, true);
 			NGUITools.SetActive(SettingsFacebookLogOut, false);
 		}
@@ -471,6 +471,7 @@ public class FacebookRemote : MonoBehaviour {
 		// With three or more keys the world is unlocked directly instead of asking friends.
 		if (SaveGameData.m_nKeys >= 3)
 		{
+			SaveGameData.m_nKeys -= 3;
 			frontEndScript.TurnOnUnlockWorldScreen();
 			frontEndScript.WorldUnlockedPopUp((int)UnlockMode.EUNLOCK_ALL);
 			NGUITools.SetActive(frontEndScript.UnlockScreen, false);

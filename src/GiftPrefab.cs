@@ -73,8 +73,8 @@ public class GiftPrefab : MonoBehaviour
 
     public void AcceptKey()
     {
-        // Keys are only incremented while below 4, but the message below speaks of a maximum of 3.
-        if (SaveGameData.m_nKeys < 4)
+        // Keys are only incremented while below the maximum of 3.
+        if (SaveGameData.m_nKeys < 3)
         {
             SaveGameData.m_nKeys++;
         }
@@ -118,7 +118,7 @@ public class GiftPrefab : MonoBehaviour
         // The old picture is cleared first, so a reused entry never shows the previous friend's
         // face while the new one loads.
         fbPicture.mainTexture = null;
-        if (fbRemote != null)
+        if ((fbRemote = FindObjectOfType<FacebookRemote>()) != null)
         {
             StartCoroutine(fbRemote.GetPicture(fbRequesterId, FBMyPictureCallback));
         }

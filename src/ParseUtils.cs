@@ -20,13 +20,11 @@ public class ParseUtils
 	public System.Threading.Tasks.Task<IEnumerable<Parse.ParseObject>> GetAllScoresFromParse(string userId)
 	{
 		var query = ParseObject.GetQuery("Score").WhereEqualTo("userName", userId).Limit(1000);
-		query.FindAsync().ContinueWith(t =>
+		return query.FindAsync().ContinueWith(t =>
 		                               {
 			IEnumerable<ParseObject> scores = t.Result;
 			return scores;
 		});
-		
-		return null;
 	}
 
 	// Stores a new high score for a level in the current player's Parse data and saves it.
