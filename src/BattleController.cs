@@ -95,16 +95,6 @@ public class BattleController : MonoBehaviour
 		get { return m_eState; }
 	}
 
-	public EnemySpawned Target
-	{
-		get { return m_Target; }
-	}
-
-	public WordGameDictionary Dictionary
-	{
-		get { return m_Dictionary; }
-	}
-
 	public bool IsPaused
 	{
 		get { return m_bPaused; }

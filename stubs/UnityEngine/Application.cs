@@ -70,11 +70,6 @@ namespace UnityEngine
 			get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
 		}
 
-		public static string loadedLevelName
-		{
-			get { return Engine.LoadedLevelName; }
-		}
-
 		/// <summary>Loads the scene at the end of the frame.</summary>
 		public static void LoadLevel(string name)
 		{
@@ -98,8 +93,6 @@ namespace UnityEngine
 		public static float time { get { return s_fTime; } }
 
 		public static float deltaTime { get { return Engine.FrameTime * s_fTimeScale; } }
-
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 
 		public static int frameCount { get { return s_iFrameCount; } }
 

@@ -61,9 +61,6 @@ namespace UnityEngine
 			s_szClick = text;
 		}
 
-		/// <summary>Tells whether a click is still waiting for its button.</summary>
-		public static bool ClickPending { get { return s_szClick != null; } }
-
 		internal static void BeginFrame()
 		{
 			s_Drawing = new List<string>();

@@ -125,11 +125,6 @@ namespace UnityEngine
 			return (int)Math.Ceiling(f);
 		}
 
-		public static int RoundToInt(float f)
-		{
-			return (int)Math.Round(f, MidpointRounding.ToEven);
-		}
-
 		public static int Min(int a, int b)
 		{
 			return a < b ? a : b;
@@ -174,12 +169,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max > min ? s_Random.Next(min, max) : min;
-		}
-
-		/// <summary>A number from min to max, both included.</summary>
-		public static float Range(float min, float max)
-		{
-			return min + (float)s_Random.NextDouble() * (max - min);
 		}
 	}
 

@@ -157,10 +157,5 @@ namespace UnityEngine
 					Engine.Refresh(m_GameObject);
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return m_bEnabled && m_GameObject != null && m_GameObject.activeInHierarchy; }
-		}
 	}
 }

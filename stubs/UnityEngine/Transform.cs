@@ -51,13 +51,6 @@ namespace UnityEngine
 			get { return m_Parent != null ? m_Parent.root : this; }
 		}
 
-		public int childCount { get { return m_Children.Count; } }
-
-		public Transform GetChild(int index)
-		{
-			return m_Children[index];
-		}
-
 		/// <summary>A child by name, or by a path of names joined with '/'.</summary>
 		public Transform Find(string name)
 		{
