@@ -21,6 +21,9 @@ public static class Scenes
 
 	static void BuildMenu()
 	{
+		// The saved profile is loaded before the menu, as the map's start (FrontEndUI.Start) does, so
+		// that a battle won from here saves over it and not over a fresh one.
+		SaveSystem.LoadGame();
 		GameObject system = Obj("GameSystemObject");
 		system.AddComponent<GameSystem>();
 		system.AddComponent<InputManager>();

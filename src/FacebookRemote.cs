@@ -277,6 +277,7 @@ public class FacebookRemote : MonoBehaviour {
 	public void LogOutFromSettings()
 	{
 		Facebook.Unity.FB.LogOut();
+		SetupFacebookTitleScreen();
 		SetupFacebookLevelIntro();
 		SetupFacebookSettings();
 	}

@@ -246,6 +246,7 @@ public class FrontEndUI : MonoBehaviour
             WordGameSocial.GetMail();
         }
 
+		m_facebookRemote.SetupFacebookTitleScreen();
 		m_facebookRemote.SetupFacebookLevelIntro();
 		m_facebookRemote.SetupFacebookSettings();
 
@@ -392,10 +393,10 @@ public class FrontEndUI : MonoBehaviour
 		{
 			lb.Unlock();
 		}
-		// Cheat: marks level 180 as completed and world 8 as the highest unlocked.
+		// Cheat: marks level 180 as completed and world 9, the last, as the highest unlocked.
 		SaveGameData.iMaxLevelCompleted = 180;
 		SaveGameData.iLastLevelPlayed = 180;
-		SaveGameData.m_nMaxWorldUnlocked = 8;
+		SaveGameData.m_nMaxWorldUnlocked = 9;
 		SaveSystem.SaveGame();
 	}
 
@@ -1438,6 +1439,7 @@ public class FrontEndUI : MonoBehaviour
 	{
 		inOutOfLivesInfo = false;
 		inCoinCongratsInfo = false;
+		inHeroCongrats = false;
 		RefreshLevelButtons();
 		SaveSystem.SaveGame();
 		if( CongratsScreen != null )

@@ -289,6 +289,8 @@ public static class PersistentData
         SaveGameData.bBasicPlayerEquipped = true;
         SaveGameData.bStrongPlayerEquipped = false;
         SaveGameData.bSmartPlayerEquipped = false;
+        SaveGameData.bScaryPlayerUnlocked = false;
+        SaveGameData.bScaryPlayerEquipped = false;
         SaveGameData.b_Pow_Double_Complete = false;
         SaveGameData.b_Pow_Health_Complete = false;
         SaveGameData.b_Pow_Poison_Complete = false;

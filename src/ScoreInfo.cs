@@ -21,5 +21,17 @@ public class ScoreInfo : MonoBehaviour
 		NameLabel.text = result.profile.firstName ?? string.Empty;
 		ScoreLabel.text = result.score.ToString();
 		Picture.mainTexture = result.profile.pic;
+		FacebookRemote fbRemote;
+		if (result.profile.pic == null && (fbRemote = FindObjectOfType<FacebookRemote>()) != null)
+			StartCoroutine(fbRemote.GetPicture(result.profile.id, PictureCallback));
+	}
+
+	/// <summary>
+	/// A failed download (null) leaves the picture blank.
+	/// </summary>
+	void PictureCallback(Texture tex)
+	{
+		if (tex != null)
+			Picture.mainTexture = tex;
 	}
 }

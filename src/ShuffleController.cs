@@ -48,7 +48,7 @@ public class ShuffleController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Short of coins, the buy-coins screen opens instead.
+	/// Short of coins, the buy-coins screen opens instead: in the battle, the battle's own.
 	/// </summary>
 	void vBuyShuffles(int nShuffles, int iPrice)
 	{
@@ -69,9 +69,13 @@ public class ShuffleController : MonoBehaviour
 			if (aarManager)
 				vBattleCongrats(aarManager);
 		}
-		else if (coins)
+		else
 		{
-			coins.EnterGetCoins();
+			AARManager aarManager = FindObjectOfType<AARManager>();
+			if (aarManager)
+				aarManager.TurnOnBuyCoinsScreen();
+			else if (coins)
+				coins.EnterGetCoins();
 		}
 	}
 

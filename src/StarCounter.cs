@@ -6,6 +6,14 @@ using UnityEngine;
 public class StarCounter : MonoBehaviour
 {
 	/// <summary>
+	/// Counted when the map starts, so the stars pop-up (FrontEndUI.StarsInfo) reads the current total.
+	/// </summary>
+	void Start()
+	{
+		CountStars();
+	}
+
+	/// <summary>
 	/// Levels without a score (0) earn nothing. The total is also kept in
 	/// SaveGameData.m_nStarsEarned.
 	/// </summary>

@@ -158,6 +158,7 @@ public class WordGameSocial
 				remote.StartCoroutine(remote.GetPicture(myProfile.id, FBMyPictureCallback));
 			}
 
+			FB.API("/me", HttpMethod.GET, FBAPICallback);
 			GetMail();
 			GetFriendsData();
 		}
@@ -693,7 +694,7 @@ public class WordGameSocial
 			List<string> keys = new List<string>(scores.Keys);
 			foreach(var key in keys)
 			{
-				if(scores.ContainsKey(key))
+				if(SaveGameData.DungeonScores.ContainsKey(key))
 				{
 					// Only raises local scores. A higher local dungeon score does not flag an
 					// upload here.

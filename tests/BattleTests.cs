@@ -149,6 +149,9 @@ public class BattleTests
 		Program.Call("BattleController", "ShufflePressed");
 		Assert.True(battle.IsPaused);
 		Assert.True(Shown("GetShuffles"));
+		Program.Call("ShuffleController", "BuyFiveShuffles");
+		Assert.True(Shown("BuyCoins") && battle.inGetCoins);
+		Program.Call("Coins", "ExitGetCoins");
 		Unibiller.CreditBalance("coins", 100);
 		Program.Call("ShuffleController", "BuyFiveShuffles");
 		Engine.Frame();

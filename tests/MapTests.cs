@@ -226,6 +226,8 @@ public class MapTests
 		Assert.False(SaveGameData.bBasicPlayerEquipped || SaveGameData.bSmartPlayerEquipped || SaveGameData.bStrongPlayerEquipped);
 		Assert.True(map.ScarySelectionCircle.activeSelf && !map.StrongSelectionCircle.activeSelf);
 		Assert.Equal("PLAY", map.ScaryBuyLabel.text);
+		Do("key Escape");
+		Assert.True(Engine.QuitRequested);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -269,8 +271,9 @@ public class MapTests
 	public void StarsOutOfLivesAndCoinRewardPopUpsLeadOn()
 	{
 		TestGame.Fresh();
+		MapRulesTests.GiveStars(300);
+		SaveSystem.SaveGame();
 		FrontEndUI map = Map();
-		SaveGameData.m_nStarsEarned = 300;
 		foreach ((int nWorld, int nNeed) in new[] { (1, 30), (7, 370), (8, 405) })
 		{
 			SaveGameData.m_nMaxWorldUnlocked = nWorld;
@@ -350,7 +353,11 @@ public class MapTests
 	public void OldMenuPagesLeadToTheirLevels()
 	{
 		TestGame.Fresh();
+		SaveGameData.iMaxLevelCompleted = 5;
+		SaveSystem.SaveGame();
+		PersistentData.Reset();
 		TestGame.Load("FrontEnd");
+		Assert.Equal(5, SaveGameData.iMaxLevelCompleted);
 		Assert.Equal(new[] { "button: Start" }, GUILayout.Drawn);
 		Do("gui Start", "frames 1");
 		Assert.Contains("button: Level Select", GUILayout.Drawn);

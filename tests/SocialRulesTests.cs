@@ -27,7 +27,7 @@ public class SocialRulesTests
 	{
 		With("PARSE_STANDIN", """
 			{"users": [{"objectId": "casey00001", "facebookId": "1000001", "maxLevelPlayed": 12, "maxWorldUnlocked": 1,
-			 "levelScores": [0, 900, 3000, 150000], "dungeonScores": {"halloween2015": 4000, "stuffed2016": -1}}]}
+			 "levelScores": [0, 900, 3000, 150000], "dungeonScores": {"halloween2015": 4000, "stuffed2016": -1, "later2030": 700}}]}
 			""", () =>
 		{
 			Map(() =>

@@ -130,6 +130,7 @@ public class SocialTests
 		FrontEndUI map = Map(() => { SaveGameData.iMaxLevelCompleted = 1; SaveGameData.LevelScores[1] = 5000; });
 		FacebookRemote fb = map.m_facebookRemote;
 		string szAnonymous = ParseUser.CurrentUser.ObjectId;
+		Assert.True(fb.TitleScreenFacebookElement1.activeSelf && fb.TitleScreenCoinBonusElement.activeSelf);
 
 		LogIn();
 		Assert.Equal("1000001", WordGameSocial.myProfile.id);
@@ -147,6 +148,7 @@ public class SocialTests
 		Do("call FacebookRemote LogOutFromSettings");
 		Assert.False(FB.IsLoggedIn);
 		Assert.True(fb.SettingsFacebookLogin.activeSelf && !fb.SettingsFacebookLogOut.activeSelf);
+		Assert.True(fb.TitleScreenFacebookElement1.activeSelf && !fb.TitleScreenCoinBonusElement.activeSelf);
 		LogIn("LoginClickedFromSettings", false);
 		Assert.True(fb.SettingsFacebookLogOut.activeSelf && !fb.SettingsFacebookLogin.activeSelf);
 		Assert.Equal(50m, Coins());
@@ -166,7 +168,8 @@ public class SocialTests
 		Assert.Contains("2300", Scores(intro.li));
 		Do("key Escape", "wait 1", "call FrontEndUI ShowLevelIntro Level2/Button");
 		Assert.Equal(new[] { "Gale 2340", "2300", "Dana 2210", "Ellis 1930", "Frankie 1795" }, Scores(intro.li));
-		Assert.NotNull(intro.li.scores[1].Picture.mainTexture);
+		Engine.Frames(2);
+		Assert.All(intro.li.scores, s => Assert.NotNull(s.Picture.mainTexture));
 
 		Texture picture = null;
 		map.m_facebookRemote.GetPictureNew("1000003", t => picture = t);
