@@ -53,6 +53,7 @@ public class ShuffleController : MonoBehaviour
 	void vBuyShuffles(int nShuffles, int iPrice)
 	{
 		Coins coins = FindObjectOfType<Coins>();
+		AARManager aarManager = FindObjectOfType<AARManager>();
 		if (Unibiller.GetCurrencyBalance("coins") >= iPrice)
 		{
 			Unibiller.DebitBalance("coins", iPrice);
@@ -65,17 +66,16 @@ public class ShuffleController : MonoBehaviour
 			if (frontEnd && frontEnd.sfxPlayer != null)
 				frontEnd.sfxPlayer.PlayNamedSound("CashRegister");
 			vRefreshDisplay();
-			AARManager aarManager = FindObjectOfType<AARManager>();
 			if (aarManager)
 				vBattleCongrats(aarManager);
 		}
-		else
+		else if (aarManager)
 		{
-			AARManager aarManager = FindObjectOfType<AARManager>();
-			if (aarManager)
-				aarManager.TurnOnBuyCoinsScreen();
-			else if (coins)
-				coins.EnterGetCoins();
+			aarManager.TurnOnBuyCoinsScreen();
+		}
+		else if (coins)
+		{
+			coins.EnterGetCoins();
 		}
 	}
 
