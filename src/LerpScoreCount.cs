@@ -76,6 +76,8 @@ public class LerpScoreCount : MonoBehaviour {
 	
 	public void SetImmediate(int score)
 	{ 
+		lerpActive = false; 
+		
 		currentValue = score; 
 		
 		Show(); 

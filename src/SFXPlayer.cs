@@ -362,9 +362,8 @@ public class SFXPlayer : MonoBehaviour
 		while (i <= 1.0f) {
 			i += step * Time.deltaTime;
 			GetComponent<AudioSource>().volume = Mathf.Lerp(start, end, i);
-			// Waits roughly one frame's share of the fade; the Lerp parameter is clamped to 1 at
-			// the end.
-			yield return new WaitForSeconds(step * Time.deltaTime);
+			// One step a frame; the Lerp parameter is clamped to 1 at the end.
+			yield return null;
 		}
 		if(fadeType == Fade.Out)
 			GetComponent<AudioSource>().Stop ();

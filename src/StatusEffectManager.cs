@@ -125,9 +125,8 @@ public class ConfusionStatusEffect : StatusEffect
     {
         Debug.Log("Applying Confusion status effect.");
         List<Tile> tilePool = TileSpawner.getCmp().getTilePool();
-        // The int overload of Random.Range excludes max, so with the defaults 1 and 1 no tile is
-        // confused.
-        int iNumTiles = UnityEngine.Random.Range(minTiles, maxTiles);
+        // The int overload of Random.Range excludes max, hence the + 1.
+        int iNumTiles = UnityEngine.Random.Range(minTiles, maxTiles + 1);
 
         List<int> iAlreadySelectedTiles = new List<int>();
 
@@ -194,7 +193,7 @@ public class InkStatusEffect : StatusEffect
     {
         Debug.Log("Applying Ink status effect.");
         List<Tile> tilePool = TileSpawner.getCmp().getTilePool();
-        int iNumTiles = UnityEngine.Random.Range(minTiles, maxTiles);
+        int iNumTiles = UnityEngine.Random.Range(minTiles, maxTiles + 1);
 
         List<int> iAlreadySelectedTiles = new List<int>();
 

@@ -72,11 +72,15 @@ public class Summon : Spell
 		{
         	spawner_parent.name = enemy_info.title;
         	enemy = spawner_parent.GetComponent<EnemySpawned>();
+		}
+		if(enemy != null)
+		{
         	enemy.Setup(enemy_info, null);
 		}
 		else
 		{
 			Debug.Log("Duplicate Spell failed to spawn enemy of type: " + enemy_info.title);
+			return;
 		}
 		
 		// Add the enemy into the battle
@@ -109,7 +113,6 @@ public class Summon : Spell
 	        }
 		}
 		
-		// Runs even if spawning failed, in which case enemy is still null.
 		enemy.BecomeDrawn();
 		enemy.ComeAlive();
 	}

@@ -249,9 +249,7 @@ public class WordGameDictionary
 			UInt32 hashA = a.m_hash;
 			UInt32 hashB = b.m_hash;
 
-			// The unsigned difference is cast to int, so the sign follows the wrapped difference,
-			// not which hash is larger.
-			return (int)(hashA - hashB);
+			return hashA.CompareTo(hashB);
 		}
 	}
 

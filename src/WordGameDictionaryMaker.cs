@@ -115,8 +115,9 @@ public class WordGameDictionaryMaker : MonoBehaviour
 			WordGameDictionary.CWordEntry newEntry = new WordGameDictionary.CWordEntry();
 			newEntry.vSetBaseWord(word);
 			int foundIndex = m_WordExportDB.BinarySearch(newEntry, m_WordEntryCompare);
-			// Index 0 counts as missing here too, matching bCheckWord.
-			if (foundIndex <= 0)
+			// Index 0 counts as missing here too, matching bCheckWord, as does an entry of the same
+			// hash that lacks the word.
+			if (foundIndex <= 0 || !m_WordExportDB[foundIndex].m_szWordList.Contains(word.ToUpper()))
 			{
 				Debug.LogError("Missing word in Binary Search: " + word);
 				missingWordList.Add(word.ToUpper());
@@ -129,7 +130,7 @@ public class WordGameDictionaryMaker : MonoBehaviour
 	{
 		Debug.Log("Loading words list.");
 		// store raw data
-		rawWordList = wordList.text.Split(", \n".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+		rawWordList = wordList.text.Split(", \r\n".ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
 		
 		// build list of words ideal for the game
 		finalWordList.Clear();

@@ -40,6 +40,10 @@ public class WordGameDictionaryReverseEngineer : MonoBehaviour
 	{
 		vLoad();
 		Debug.Log("Done loading.");
+		if (DictionaryFile == null)
+		{
+			return;
+		}
 		// Writes a plain text copy of the loaded words next to the assets, named after the
 		// dictionary asset.
 		Save(DictionaryFile.name + ".txt");
@@ -199,8 +203,7 @@ public class WordGameDictionaryReverseEngineer : MonoBehaviour
 			UInt32 hashA = a.m_hash;
 			UInt32 hashB = b.m_hash;
 			
-			// The unsigned difference is cast to int, so the sign follows the wrapped difference.
-			return (int)(hashA - hashB);
+			return hashA.CompareTo(hashB);
 		}
 	}
 }

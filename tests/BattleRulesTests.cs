@@ -81,11 +81,66 @@ public class BattleRulesTests
 	[Fact]
 	public void DictionaryKnowsEveryListedWordAndNoOther()
 	{
+		TestGame.Fresh();
 		WordGameDictionary dictionary = new WordGameDictionary();
 		dictionary.vLoad("NewAIDictionary");
+		WordGameDictionaryReverseEngineer dump = new GameObject("DictionaryDump").AddComponent<WordGameDictionaryReverseEngineer>();
+		dump.DictionaryFile = Resources.Load<TextAsset>("NewAIDictionary");
+		dump.vLoad();
+		// The hash search alone finds every word but those of the first entry, the only leftovers.
+		List<string> first = dictionary.m_allWords[0].m_szWordList;
+		Assert.Equal(first, dictionary.m_szMissingWordList);
 		foreach (string szWord in File.ReadAllLines(Path.Combine(Application.dataPath, "WordList.txt")))
+		{
 			Assert.True(szWord.Length < 3 || szWord.Length > 8 || dictionary.bCheckWord(szWord), szWord);
+			Assert.True(szWord.Length < 3 || szWord.Length > 8 || dump.bCheckWord(szWord) || first.Contains(szWord.ToUpper()), szWord);
+		}
 		Assert.False(dictionary.bCheckWord("ZQX"));
 		Assert.All(dictionary.GetWordList(4, 4), w => Assert.Equal(4, w.Length));
+	}
+
+	[Fact]
+	public void DictionaryMakerReadsAListWithWindowsLineEnds()
+	{
+		TestGame.Fresh();
+		WordGameDictionaryMaker maker = new GameObject("DictionaryMaker").AddComponent<WordGameDictionaryMaker>();
+		maker.wordList = new TextAsset(System.Text.Encoding.ASCII.GetBytes("apple\r\nbread\r\ncat\r\n"));
+		maker.outputFileName = "CrlfTestDictionary.bytes";
+		try
+		{
+			Engine.Frame();
+			WordGameDictionary dictionary = new WordGameDictionary();
+			dictionary.vLoad("CrlfTestDictionary");
+			Assert.True(dictionary.bCheckWord("apple") && dictionary.bCheckWord("bread") && dictionary.bCheckWord("cat"));
+		}
+		finally
+		{
+			File.Delete(Path.Combine(Application.dataPath, "Resources", maker.outputFileName));
+		}
+	}
+
+	[Fact]
+	public void ScoreSetAtOnceStopsTheCountUnderWay()
+	{
+		TestGame.Fresh();
+		GameObject go = new GameObject("Score");
+		UILabel label = go.AddComponent<UILabel>();
+		LerpScoreCount count = go.AddComponent<LerpScoreCount>();
+		Engine.Frame();
+		count.Set(100, 1f);
+		Engine.Frames(10);
+		count.SetImmediate(7);
+		Engine.Run(2f);
+		Assert.Equal("7", label.text);
+	}
+
+	[Fact]
+	public void SummonWithoutAnEnemyToSpawnIsCalledOff()
+	{
+		BattleController battle = BattleTests.Start(1, new LevelInfo("baker"));
+		Engine.RegisterPrefab("Prefabs/Enemies/smallcupcake", () => new GameObject("Crumbs"));
+		BattleTests.Play(battle, "CAT");
+		Assert.Single(battle.Enemies);
+		Assert.Empty(Engine.Errors);
 	}
 }
