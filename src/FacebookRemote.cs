@@ -418,11 +418,11 @@ public class FacebookRemote : MonoBehaviour {
 	/// Universal login button pressed. Pass in the callback function that the login will call when it is done.
 	public void LoginClickedUniversal(FacebookDelegate<IResult> callWhenDone)
 	{
-		loggingIn = true;
-		// When already logged in nothing is started, so callWhenDone never runs and loggingIn
-		// stays true.
+		// When already logged in nothing is started, so callWhenDone never runs; loggingIn is set
+		// only for a login that LoginCompleteUniversal will end.
 		if (!Facebook.Unity.FB.IsLoggedIn)
 		{
+			loggingIn = true;
 			NGUITools.SetActive(BlockEverythingCollider, true);
 			WordGameSocial.InitiateFacebookLogin(callWhenDone);			
 		}

@@ -279,7 +279,7 @@ public class WordGameSocial
 		}
 
 		// Append our local one
-		if(myProfile.data.ContainsKey("levelScores"))
+		if(myProfile.data != null && myProfile.data.ContainsKey("levelScores"))
 		{
 			IList<int> levelScores = myProfile.data.Get<IList<int>>("levelScores");
 			if(levelScores != null && levelScores.Count > level && levelScores[level] > 0)
@@ -330,14 +330,15 @@ public class WordGameSocial
 		}
 
 		// Append our local one
-		if(myProfile.data.ContainsKey("dungeonScores"))
+		if(myProfile.data != null && myProfile.data.ContainsKey("dungeonScores"))
 		{
 			IDictionary<string, object> headScores = myProfile.data.Get<IDictionary<string, object>>("dungeonScores");
-			if(headScores != null && headScores.ContainsKey(name) && (int)(long)headScores[name] > 0)
+			// SaveGameOnline sets int values on this same object, so they are converted, not unboxed.
+			if(headScores != null && headScores.ContainsKey(name) && Convert.ToInt32(headScores[name]) > 0)
 			{
 				TopScoreInfo score = new TopScoreInfo();
 				score.profile = myProfile;
-				score.score = (int)(long)headScores[name];
+				score.score = Convert.ToInt32(headScores[name]);
 				score.isDungeon = true;
 				score.name = name;
 				result.Add(score);

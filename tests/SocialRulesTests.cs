@@ -134,6 +134,19 @@ public class SocialRulesTests
 	}
 
 	[Fact]
+	public void TopScoresWaitForNoResolveAndReadTheScoresThatTheGameSetsOnline()
+	{
+		Map();
+		Assert.Empty(WordGameSocial.GetTopScores(1, 5));
+		Assert.Empty(WordGameSocial.GetTopDungeonScores("halloween2015", 5));
+
+		LogIn(bFriends: false);
+		// As SaveGameOnline sets them on the user, until a fetch brings them back as stored.
+		WordGameSocial.myProfile.data["dungeonScores"] = new Dictionary<string, object> { ["halloween2015"] = 4000 };
+		Assert.Equal(4000, WordGameSocial.GetTopDungeonScores("halloween2015", 5).Single().score);
+	}
+
+	[Fact]
 	public void LoginBeforeFacebookIsReadyOrCancelledLeavesThePlayerLoggedOut()
 	{
 		With("FACEBOOK_STANDIN", """{"users": []}""", () =>
