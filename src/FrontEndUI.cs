@@ -1486,7 +1486,8 @@ public class FrontEndUI : MonoBehaviour
 			sfxPlayer.PlayNamedSound("CashRegister", 1f);
 			Unibiller.CreditBalance("coins", new decimal( 5 ) );			
         	Coinscript.GiveFiveCoins();
-			inBuyCoins = true;
+			// The coins are paid here; no buy-coins screen opens.
+			inBuyCoins = false;
 			inCoinCongratsInfo = false;
 		}
 

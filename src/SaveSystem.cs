@@ -61,20 +61,22 @@ public static class SaveSystem {
 		if (File.Exists(sFullFilePath)) {
 			FileStream file = new FileStream(sFullFilePath, FileMode.Open);
 			BinaryReader rReader = new BinaryReader(file);
-			
-			int nFileVersion = rReader.ReadInt32();
-			
-			// Load gets the file's version so it can read older layouts down to the minimum.
-			if (nFileVersion >= m_nMinimumCompatibleVersion) {
+			try {
+				int nFileVersion = rReader.ReadInt32();
 				
-				PersistentData.Load(rReader, nFileVersion);
-				Debug.Log("Game loaded properly.");
-			} else {
-				Debug.Log("Game version is too old to load!");
-				
+				// Load gets the file's version so it can read older layouts down to the minimum.
+				if (nFileVersion >= m_nMinimumCompatibleVersion) {
+					
+					PersistentData.Load(rReader, nFileVersion);
+					Debug.Log("Game loaded properly.");
+				} else {
+					Debug.Log("Game version is too old to load!");
+					
+				}
+			} finally {
+				rReader.Close();
+				file.Close();
 			}
-			rReader.Close();
-			file.Close();
 		} else {
 			Debug.Log("vLoadGame:: Unable to open file: " + sFullFilePath);
 			

@@ -40,6 +40,9 @@ public class SaveAndMapRulesTests
 	public void VersionTenSaveKeepsLaterFieldsAtReset()
 	{
 		TestGame.Fresh();
+		// A profile before the reset previewed enemies of versions 13, 15 and 16.
+		SaveGameData.bGigaPinkersPreviewed = SaveGameData.bVampireOrangePreviewed = SaveGameData.bFatPigPreviewed = true;
+		PersistentData.Reset();
 		string szPath = SaveSystem.getSaveFilePath();
 		Directory.CreateDirectory(Path.GetDirectoryName(szPath));
 		using (BinaryWriter bw = new BinaryWriter(File.Create(szPath)))
@@ -72,7 +75,7 @@ public class SaveAndMapRulesTests
 		Assert.Equal(2500, SaveGameData.LevelScores[7]);
 		Assert.False(SaveGameData.bGigaPinkersPreviewed);
 		Assert.False(SaveGameData.bPlayAdOnce);
-		Assert.False(SaveGameData.bScaryPlayerUnlocked);
+		Assert.False(SaveGameData.bScaryPlayerUnlocked || SaveGameData.bVampireOrangePreviewed);
 		Assert.Equal(0, SaveGameData.m_nScroodlesErased);
 		Assert.False(SaveGameData.bFatPigPreviewed);
 		Assert.Equal(-1, SaveGameData.DungeonScores["halloween2015"]);
