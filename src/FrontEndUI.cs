@@ -208,8 +208,9 @@ public class FrontEndUI : MonoBehaviour
 			Achievements.GrantAchievement ("embarked");
 
 			// When the next level sits behind a locked world gate, the camera does not jump; the
-			// world unlock screen from CheckWorldUnlock handles it.
-			if( !IsBlockedBehindGate() )
+			// world unlock screen from CheckWorldUnlock handles it. After the last level there is
+			// no next level.
+			if( !IsBlockedBehindGate() && SaveGameData.iMaxLevelCompleted < levelButtons.Length )
 			{
 				// play countdown to level unlock
 				DoUnlock();
@@ -219,9 +220,7 @@ public class FrontEndUI : MonoBehaviour
 				PersistentData.bLevelWasJustUnlocked = false;
 			}
 
-			int lastLevel = SaveGameData.iMaxLevelCompleted; // finished this one, and opened next
-			// Indexes levelButtons directly with no bounds check, so iMaxLevelCompleted must be
-			// below the button count here.
+			int lastLevel = GetLastLevelSafe(); // finished this one, and opened next
 			NumberedInfo info = GetNumberedInfoOfButton( levelButtons[lastLevel].gameObject );
 			// The review prompt is shown only for levels flagged in NumberedInfo and only if this
 			// app version has not been rated.

@@ -92,6 +92,21 @@ public class MapTests
 	}
 
 	[Fact]
+	public void LastLevelFinishedOpensTheMapWithNoLevelToUnlock()
+	{
+		TestGame.Fresh();
+		SaveGameData.iMaxLevelCompleted = SaveGameData.iLastLevelPlayed = 180;
+		SaveGameData.m_nMaxWorldUnlocked = 9;
+		PersistentData.bLevelWasJustUnlocked = true;
+
+		FrontEndUI map = Map();
+		Engine.Run(4f);
+
+		Assert.False(Locked(180) || map.InLevelIntro);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void LevelIntroShowsItsEnemiesAndPaysForANewOne()
 	{
 		TestGame.Fresh();
