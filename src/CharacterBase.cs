@@ -160,7 +160,7 @@ public class CharacterBase : MonoBehaviour
 		foreach (StatusEffect effect in m_StatusEffects)
 		{
 			LetterImmunityEffect immunity = effect as LetterImmunityEffect;
-			if (immunity != null && !immunity.isDone && char.ToUpper(immunity.weaknessLetter) == char.ToUpper(letter))
+			if (immunity != null && !immunity.isDone && char.ToUpper(immunity.immunityLetter) == char.ToUpper(letter))
 				return true;
 		}
 		return false;

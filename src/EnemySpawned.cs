@@ -32,12 +32,12 @@ public class EnemySpawned : CharacterBase
 		if (waveInfo != null && waveInfo.customSetup.ContainsKey("immunity_letter"))
 		{
 			LetterImmunityEffect immunity = new LetterImmunityEffect();
-			immunity.weaknessLetter = (char)waveInfo.customSetup["immunity_letter"];
+			immunity.immunityLetter = (char)waveInfo.customSetup["immunity_letter"];
 			vAddStatusEffect(immunity, this);
 
 			if (immunityLabel)
 			{
-				immunityLabel.text = "IMMUNE TO " + immunity.weaknessLetter;
+				immunityLabel.text = "IMMUNE TO " + immunity.immunityLetter;
 				NGUITools.SetActive(immunityLabel.gameObject, true);
 			}
 		}
@@ -139,20 +139,20 @@ public class EnemySpawned : CharacterBase
 				InkStatusEffect ink = new InkStatusEffect();
 				ink.maxTiles = 3;
 				ink.numTurns = 2;
-				return vUseEffect(ink, target, "INK!", "Ink");
+				return UseEffect(ink, target, "INK!", "Ink");
 			}
 			else if (szAbility == "confuse" && !target.bHasStatusEffect<ConfusionStatusEffect>())
 			{
 				ConfusionStatusEffect confusion = new ConfusionStatusEffect();
 				confusion.maxTiles = 3;
 				confusion.numTurns = 2;
-				return vUseEffect(confusion, target, "CONFUSE!", "Confuse");
+				return UseEffect(confusion, target, "CONFUSE!", "Confuse");
 			}
 			else if (szAbility == "speedup" && !target.bHasStatusEffect<WordWickSpeedupEffect>())
 			{
 				WordWickSpeedupEffect speedup = new WordWickSpeedupEffect();
 				speedup.numTurns = 2;
-				return vUseEffect(speedup, target, "HURRY!", "Haste");
+				return UseEffect(speedup, target, "HURRY!", "Haste");
 			}
 			else if (szAbility == "enrage" && !bHasStatusEffect<EnragedStatusEffect>())
 			{
@@ -183,7 +183,7 @@ public class EnemySpawned : CharacterBase
 		return new WordAttack(this, attackInfo);
 	}
 
-	private Spell vUseEffect(StatusEffect effect, CharacterBase target, string szBubble, string szSound)
+	private Spell UseEffect(StatusEffect effect, CharacterBase target, string szBubble, string szSound)
 	{
 		target.vAddStatusEffect(effect, this);
 		StartCoroutine(ShowBubble(szBubble));

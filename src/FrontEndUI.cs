@@ -1121,9 +1121,9 @@ public class FrontEndUI : MonoBehaviour
 		// uses.
 		l_SkipCost.text = PersistentData.iUnlockWorldCoinPrice.ToString();
 		
-		int tals = starCounter.CountStars();
+		int nStars = starCounter.CountStars();
 		int starsNeeded = 0;
-		l_CurrentStars.text = tals.ToString();
+		l_CurrentStars.text = nStars.ToString();
 		// With no gate value matched, starsNeeded stays 0 and the star unlock button shows for any
 		// star count.
 		if( SaveGameData.iMaxLevelCompleted == 20 )
@@ -1181,9 +1181,9 @@ public class FrontEndUI : MonoBehaviour
 			starsNeeded = iworld9stars;
 		}
 		
-		// This reads as tals >= starsNeeded; e.g. 60 stars against a need of 60 allows a star
+		// This reads as nStars >= starsNeeded; e.g. 60 stars against a need of 60 allows a star
 		// unlock.
-		if (tals > starsNeeded-1)
+		if (nStars > starsNeeded-1)
 		{
 			NGUITools.SetActive(unlockScreenScript.StarUnlockButton, true);
 			NGUITools.SetActive(unlockScreenScript.UnlockHint, true);
@@ -1321,39 +1321,39 @@ public class FrontEndUI : MonoBehaviour
 		NGUITools.SetActive( CongratsScreen, true );
 		string starsText1 = "Collect stars to unlock new worlds. You need ";
 		string starsText2 = " MORE STARS to unlock the next world.";
-		int RandomNumber = 0;
+		int nStarsNeeded = 0;
 		
 		if( SaveGameData.m_nMaxWorldUnlocked == 1 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld2StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld2StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 2 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld3StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld3StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 3 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld4StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld4StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 4 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld5StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld5StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 5 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld6StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld6StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 6 ) 
 		{
-			RandomNumber = (PersistentData.m_nWorld7StarsForUnlock - SaveGameData.m_nStarsEarned);
+			nStarsNeeded = (PersistentData.m_nWorld7StarsForUnlock - SaveGameData.m_nStarsEarned);
 		}	
 		else if( SaveGameData.m_nMaxWorldUnlocked == 7 )
 		{
-            RandomNumber = (iworld8stars - SaveGameData.m_nStarsEarned);
+            nStarsNeeded = (iworld8stars - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked == 8 )
         {
-            RandomNumber = (iworld9stars - SaveGameData.m_nStarsEarned);
+            nStarsNeeded = (iworld9stars - SaveGameData.m_nStarsEarned);
 		}
 		else if( SaveGameData.m_nMaxWorldUnlocked > 9 )
 		{
@@ -1361,21 +1361,21 @@ public class FrontEndUI : MonoBehaviour
 		}
 		else
 		{	
-			if( RandomNumber < 0 )
+			if( nStarsNeeded < 0 )
 			{
-            	RandomNumber = 0;
+            	nStarsNeeded = 0;
 			}
 			
-			l_Congrats.text = starsText1+RandomNumber.ToString()+starsText2;
+			l_Congrats.text = starsText1+nStarsNeeded.ToString()+starsText2;
 		}
 		
 		// Clamped to 0 so players who already have enough stars see 0 rather than a negative
 		// number; the text is then always rewritten here.
-		if( RandomNumber < 0 )
+		if( nStarsNeeded < 0 )
 		{
-            RandomNumber = 0;
+            nStarsNeeded = 0;
 		}
-			l_Congrats.text = starsText1+RandomNumber.ToString()+starsText2;
+			l_Congrats.text = starsText1+nStarsNeeded.ToString()+starsText2;
 			
 		l_Congrats_Button.text = "OK";
 		l_Congrats_Title.text = "STARS!";		

@@ -60,15 +60,15 @@ public class LevelButton : MonoBehaviour
 	/// The wanted collider state is applied in Update, so the collider is set to it again if
 	/// anything else changes it.
 	/// </summary>
-	private bool myState = true;
+	private bool bColliderEnabled = true;
 	private BoxCollider theButtonCollider;
 	void Update()
 	{
 
 		// This needs the collider found in Awake; if it was missing, this line throws every frame.
-		if (myState != theButtonCollider.enabled)
+		if (bColliderEnabled != theButtonCollider.enabled)
 		{
-			theButtonCollider.enabled = myState;
+			theButtonCollider.enabled = bColliderEnabled;
 		}
 	}
 
@@ -101,7 +101,7 @@ public class LevelButton : MonoBehaviour
 		}
 
 		if (theButtonCollider) {
-			myState = false;
+			bColliderEnabled = false;
 		}
 		SetStars(0);
 	}
@@ -136,7 +136,7 @@ public class LevelButton : MonoBehaviour
 		}
 
 		if (theButtonCollider) {
-			myState = true;
+			bColliderEnabled = true;
 		}
 
 		// Only the next level to play, one past the highest completed, gets the sparkle.
@@ -166,7 +166,7 @@ public class LevelButton : MonoBehaviour
 	/// </summary>
 	public void SetStars(int nStars)
 	{
-		// This is not part of the else-if chain below, so a 0 also runs the check at 915, which
+		// This is not part of the else-if chain below, so a 0 also runs the nStars == 3 check below, which
 		// then does nothing.
 		if (nStars == 0) {
 

@@ -152,11 +152,11 @@ public class MenuController : MonoBehaviour
 			e_outtro
 		};
 
-		public PageState m_ePageSate;
+		public PageState m_ePageState;
 		
 		public void start()
 		{
-			m_ePageSate = PageState.e_Intro;
+			m_ePageState = PageState.e_Intro;
 		}
 		
 		public void LateUpdate()

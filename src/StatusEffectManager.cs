@@ -102,7 +102,7 @@ public class WordWickSpeedupEffect : StatusEffect
 
 public class LetterImmunityEffect : StatusEffect
 {
-    public char weaknessLetter = 'a';
+    public char immunityLetter = 'a';
 
     public override void OnStart()
     {

@@ -314,14 +314,14 @@ public class WordGameSocial
 		{
 			if(item.data != null && item.data.ContainsKey("dungeonScores"))
 			{
-				IDictionary<string, object> headScores = item.data.Get<IDictionary<string, object>>("dungeonScores");
+				IDictionary<string, object> dungeonScores = item.data.Get<IDictionary<string, object>>("dungeonScores");
 				// The stored number is unboxed as long and then narrowed. Unboxing it straight to
 				// int would throw.
-				if(headScores != null && headScores.ContainsKey(name) && (int)(long)headScores[name] > 0)
+				if(dungeonScores != null && dungeonScores.ContainsKey(name) && (int)(long)dungeonScores[name] > 0)
 				{
 					TopScoreInfo score = new TopScoreInfo();
 					score.profile = item;
-					score.score = (int)(long)headScores[name];
+					score.score = (int)(long)dungeonScores[name];
 					score.isDungeon = true;
 					score.name = name;
 					result.Add(score);
@@ -332,13 +332,13 @@ public class WordGameSocial
 		// Append our local one
 		if(myProfile.data != null && myProfile.data.ContainsKey("dungeonScores"))
 		{
-			IDictionary<string, object> headScores = myProfile.data.Get<IDictionary<string, object>>("dungeonScores");
+			IDictionary<string, object> dungeonScores = myProfile.data.Get<IDictionary<string, object>>("dungeonScores");
 			// SaveGameOnline sets int values on this same object, so they are converted, not unboxed.
-			if(headScores != null && headScores.ContainsKey(name) && Convert.ToInt32(headScores[name]) > 0)
+			if(dungeonScores != null && dungeonScores.ContainsKey(name) && Convert.ToInt32(dungeonScores[name]) > 0)
 			{
 				TopScoreInfo score = new TopScoreInfo();
 				score.profile = myProfile;
-				score.score = Convert.ToInt32(headScores[name]);
+				score.score = Convert.ToInt32(dungeonScores[name]);
 				score.isDungeon = true;
 				score.name = name;
 				result.Add(score);
@@ -441,10 +441,10 @@ public class WordGameSocial
 				{
 					if(friendData.ContainsKey("facebookId"))
 					{
-						string myFacebook = friendData.Get<string>("facebookId");
+						string friendFacebookId = friendData.Get<string>("facebookId");
 						// Every returned facebookId came from idList, so the loop above has
 						// already added an entry for it.
-						myFriendProfiles[myFacebook].data = friendData;
+						myFriendProfiles[friendFacebookId].data = friendData;
 						iample++;
 					}
 
