@@ -23,13 +23,11 @@ public static class BattleScenes
 		Engine.RegisterPrefab("Prefabs/Tile", BuildTile);
 		foreach (string szEnemy in EnemyLibrary.GetEnemyNames())
 		{
-			string szName = szEnemy;
-			Engine.RegisterPrefab("Prefabs/Enemies/" + szName, () => BuildEnemy(szName));
+			Engine.RegisterPrefab("Prefabs/Enemies/" + szEnemy, () => BuildEnemy(szEnemy));
 		}
 		foreach (string szPowerUp in new[] { "Poison", "Health", "Damage", "Freeze", "Drain" })
 		{
-			string szName = szPowerUp;
-			Engine.RegisterPrefab("Prefabs/PowerUps/" + szName, () => Sprite(szName + "Icon", null, "tile_powerup_" + szName.ToLower() + "_icon").gameObject);
+			Engine.RegisterPrefab("Prefabs/PowerUps/" + szPowerUp, () => Sprite(szPowerUp + "Icon", null, "tile_powerup_" + szPowerUp.ToLower() + "_icon").gameObject);
 		}
 	}
 

@@ -279,8 +279,7 @@ public class AARManager : MonoBehaviour {
         }     
         
         // Each bonus step is worth 100 points, so a best word value of 12 gives 1000.
-        int final = score * 100;
-        return final;
+        return score * 100;
     }
 
     /// <summary>
@@ -426,8 +425,7 @@ public class AARManager : MonoBehaviour {
             NGUITools.SetActive(pan_Fail.gameObject, true);
             NGUITools.SetActive(pan_coinbar.gameObject, true);
 
-            Animator FailAnimController = pan_Fail.GetComponent<Animator>();
-            FailAnimController.Play("SlideOn");
+            pan_Fail.GetComponent<Animator>().Play("SlideOn");
 
             if(coinScript != null)
             {

@@ -106,7 +106,7 @@ public class Achievements : MonoBehaviour {
 			return;
 		}
 		
-		Social.ReportProgress(ID[name], (double)progress, (bool success) => {
+		Social.ReportProgress(ID[name], progress, (bool success) => {
 			if (success)
 			{
 				Debug.Log ("Progress on achievement: " + name + " - "+progress.ToString());

@@ -493,8 +493,7 @@ public class FrontEndUI : MonoBehaviour
 		// reset player scores levels and stars
         for (int i = 0; i < 121; ++i )
         {
-            int iScore = 2500;
-            SaveGameData.LevelScores[i] = iScore;
+            SaveGameData.LevelScores[i] = 2500;
         }
         SaveGameData.iLastLevelPlayed = 120;
         SaveGameData.iMaxLevelCompleted = 120;

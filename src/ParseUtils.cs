@@ -22,8 +22,7 @@ public class ParseUtils
 		var query = ParseObject.GetQuery("Score").WhereEqualTo("userName", userId).Limit(1000);
 		return query.FindAsync().ContinueWith(t =>
 		                               {
-			IEnumerable<ParseObject> scores = t.Result;
-			return scores;
+			return t.Result;
 		});
 	}
 
@@ -48,7 +47,7 @@ public class ParseUtils
 			}
 		}
 		currentScores[level-1] = score;
-		WordGameSocial.myProfile.data["levelScores"] = (object) currentScores;
+		WordGameSocial.myProfile.data["levelScores"] = currentScores;
 		// The save is not awaited, so a failure is not reported here.
 		WordGameSocial.myProfile.data.SaveAsync();
 	}
@@ -125,8 +124,7 @@ public class ParseUtils
 		else
 		{
 			Debug.Log ("ParseUtils: CreateAnonymousUser: Logged in with session token!");
-			ParseUser u = task.Result;
-			sessionToken = u.GetSessionToken();
+			sessionToken = task.Result.GetSessionToken();
 			// Runs after becoming the new user so local progress is written to that account.
 			WordGameSocial.SaveGameOnline();
 			PushNotifications.UpdateInstallation();

@@ -40,19 +40,19 @@ public class PowerUp : MonoBehaviour
         {
             if (m_battleController.isDungeon())
             {
-                nPowerUpCount = (int)Random.Range(0, 4); // min is inclusive, max is exclusive.  This gets 0,1,2,3
+                nPowerUpCount = Random.Range(0, 4); // min is inclusive, max is exclusive.  This gets 0,1,2,3
             }
             else if(PersistentData.iCurrentLevel >= tutorialController.i_Powerup_Slot_3)
             {
-                nPowerUpCount = (int)Random.Range(0, 4); // min is inclusive, max is exclusive.  This gets 0,1,2,3
+                nPowerUpCount = Random.Range(0, 4); // min is inclusive, max is exclusive.  This gets 0,1,2,3
             }
             else if( PersistentData.iCurrentLevel >= tutorialController.i_Powerup_Slot_2 )
             {
-                nPowerUpCount = (int)Random.Range(0, 3); // min is inclusive, max is exclusive.  This gets 0,1,2
+                nPowerUpCount = Random.Range(0, 3); // min is inclusive, max is exclusive.  This gets 0,1,2
             }
             else if (PersistentData.iCurrentLevel >= 6)
             {
-                nPowerUpCount = (int)Random.Range(0, 2); // min is inclusive, max is exclusive.  This gets 0,1
+                nPowerUpCount = Random.Range(0, 2); // min is inclusive, max is exclusive.  This gets 0,1
             }
         }
 
@@ -87,7 +87,7 @@ public class PowerUp : MonoBehaviour
         {
             // Picked tiles are removed below, so one tile never gets two powerups; this needs at
             // least as many tiles as nPowerUpCount.
-            int nTileIndex = (int)Random.Range(0, gamePlayTiles.Count);
+            int nTileIndex = Random.Range(0, gamePlayTiles.Count);
             // The tutorial always uses tile 5, so the pool must hold at least six tiles.
             if (iPowerupTutorial > 0)
                 nTileIndex = 5;
@@ -96,15 +96,15 @@ public class PowerUp : MonoBehaviour
             // Random.Range(0, 50) yields 0..49, so only double damage and health can come up.
             int nPowerupChance = 0;
             if (SaveGameData.iLastLevelPlayed >= tutorialController.iPowerupIntroLevel_Freeze)
-                nPowerupChance = (int)Random.Range(0, 100);
+                nPowerupChance = Random.Range(0, 100);
             else if (SaveGameData.iLastLevelPlayed >= tutorialController.iPowerupIntroLevel_Vampire)
-                nPowerupChance = (int)Random.Range(0, 90);
+                nPowerupChance = Random.Range(0, 90);
             else if (SaveGameData.iLastLevelPlayed >= tutorialController.iPowerupIntroLevel_Poison || m_battleController.isDungeon())
-                nPowerupChance = (int)Random.Range(0, 75);
+                nPowerupChance = Random.Range(0, 75);
             else if (SaveGameData.iLastLevelPlayed >= tutorialController.iPowerupIntroLevel_Health)
-                nPowerupChance = (int)Random.Range(0, 50);
+                nPowerupChance = Random.Range(0, 50);
             else if (SaveGameData.iLastLevelPlayed >= tutorialController.iPowerupIntroLevel_DoubleDamage)
-                nPowerupChance = (int)Random.Range(0, 25);
+                nPowerupChance = Random.Range(0, 25);
 
             Debug.Log("Powerup Chance = " + nPowerupChance);
 

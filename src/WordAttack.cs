@@ -62,8 +62,7 @@ public class WordAttack : Spell
 		
 		BattleController battle_controller = UnityEngine.Object.FindObjectOfType(typeof(BattleController)) as BattleController;
 		// With no living targets the spell ends at once, leaving any remaining tiles unplayed.
-		bool test = m_User.AnyTargetsAvailable();
-		if(!test)
+		if(!m_User.AnyTargetsAvailable())
 		{
 			m_Phase = SpellPhase.Done;
 			return;

@@ -71,9 +71,7 @@ public class WordGameDictionaryMaker : MonoBehaviour
 		BinaryWriter writer = new BinaryWriter(memory);
 		
 		writer.Write(WordGameDictionary.kVersion);
-		int val = m_WordExportDB.Count;
-		
-		writer.Write(val);
+		writer.Write(m_WordExportDB.Count);
 
 		foreach (WordGameDictionary.CWordEntry entry in m_WordExportDB)
 		{

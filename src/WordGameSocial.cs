@@ -436,7 +436,6 @@ public class WordGameSocial
 		{
 			if(!t.IsCanceled && !t.IsFaulted)
 			{
-				int iample = 0;
 				foreach(ParseUser friendData in t.Result)
 				{
 					if(friendData.ContainsKey("facebookId"))
@@ -445,7 +444,6 @@ public class WordGameSocial
 						// Every returned facebookId came from idList, so the loop above has
 						// already added an entry for it.
 						myFriendProfiles[friendFacebookId].data = friendData;
-						iample++;
 					}
 
 				}
