@@ -49,7 +49,7 @@ public class InputManager : MonoBehaviour
 	};
 
 	//Holds actual control maps.
-	private	SControlMap[]			m_aCtrlMap = new SControlMap[1];
+	private	SControlMap[]			m_aCtrlMap = new SControlMap[(int)EControl.nControlCount];
 
 	static bool m_bPlayerInputEnabled = true;
 	static bool m_bGamePaused;

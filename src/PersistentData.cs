@@ -571,8 +571,8 @@ public static class PersistentData
         // can only succeed if LevelScores already holds at least count entries. A count smaller
         // than the current Count makes the Capacity assignment throw.
         SaveGameData.LevelScores.Capacity = count;
-        // A count over 256 only logs a warning. Loading still goes on and reads that many scores.
-        if (count > 256)
+        // A count over the slots only logs a warning. Loading still goes on and reads that many scores.
+        if (count > SaveGameData.m_nLevelScoreSlots)
         {
             UnityEngine.Debug.LogWarning("LoadGame: Number of levels to be read is " + count.ToString() + " which is incorrect!");
         }

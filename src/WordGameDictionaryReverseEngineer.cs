@@ -137,8 +137,8 @@ public class WordGameDictionaryReverseEngineer : MonoBehaviour
 		return false;
 	}
 
-	public const int lastCompatibleVersion = 1100;
-	public const int kVersion = 1200;
+	public const int lastCompatibleVersion = WordGameDictionary.minCompatibleVersion;
+	public const int kVersion = WordGameDictionary.kVersion;
 
 	/// <summary>
 	/// Length bounds are inclusive; disallowed letters are matched case sensitively.
