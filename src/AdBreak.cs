@@ -3,8 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The ad break that AARManager loads between levels, with PersistentData.szPostAdLevel naming the
-/// scene that follows. The code names no ad service, so the break is shown for a moment; then the ad
-/// counts as played, the profile is saved and the next scene loads.
+/// scene that follows. The break is shown for fBreakTime seconds; then the ad counts as played, the
+/// profile is saved and the next scene loads.
 /// </summary>
 public class AdBreak : MonoBehaviour
 {

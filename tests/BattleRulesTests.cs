@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules that the battle's jobs rest on: board powers, letter immunity, the best word's bonus, the dictionary.</summary>
+/// <summary>The battle's rules: board powers, letter immunity, the best word's bonus, the dictionary.</summary>
 public class BattleRulesTests
 {
 	[Fact]

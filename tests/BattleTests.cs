@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State = BattleController.GamePlayState;
 
-/// <summary>The battle's jobs, played through the scenes as the start builds them.</summary>
+/// <summary>The battle, played through the scenes as the start builds them.</summary>
 public class BattleTests
 {
 	/// <summary>A fresh game with the given level (number, or the level itself) queued and its battle started.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static MapTests;
 
-/// <summary>The rules that the map's jobs rest on: world gates, world unlock thresholds, the store's flags, enemy bonuses.</summary>
+/// <summary>The map's rules: world gates, world unlock thresholds, the store's flags, enemy bonuses.</summary>
 public class MapRulesTests
 {
 	/// <summary>Best scores worth exactly n stars, three to a level from level 1 on.</summary>

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The map's jobs, driven as the typed commands of the start drive them.</summary>
+/// <summary>The map's screens and buttons, driven as the typed commands of the start drive them.</summary>
 public class MapTests
 {
 	internal static FrontEndUI Map()

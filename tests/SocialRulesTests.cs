@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 using static SocialTests;
 
-/// <summary>The rules that the social jobs rest on, and the errors that the code handles.</summary>
+/// <summary>The rules of Facebook, mail, scores and the cloud save, and the errors that the code handles.</summary>
 public class SocialRulesTests
 {
 	const string MixedMail = """

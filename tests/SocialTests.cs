@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The social jobs (issue 6), driven through the scenes as the start's typed commands drive them.</summary>
+/// <summary>Facebook login, mail, gifts, friends' scores, the cloud save and achievements, driven through the scenes as the start's typed commands drive them.</summary>
 public class SocialTests
 {
 	internal static void Do(params string[] lines)
